@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using LDOfficeCore.bean;
+using LDOfficeCore.config;
 using LDOfficeCore.logic;
 using Xunit;
 
@@ -28,6 +29,10 @@ namespace DorneVo.Tests
             Server = new SolviVoServer.Server(DataFolder, port,
                 new Dictionary<string, string> { { "alice", "secret" }, { "bob", "hidden" } }, new[] { "en", "de" });
             Server.Start();
+            ConfigXML config = ConfigXML.Instance;
+            config.ServerUrl = Url;
+            config.User = "alice";
+            config.Password = "secret";
         }
 
         public SolviVoServer.Server Server { get; private set; }
