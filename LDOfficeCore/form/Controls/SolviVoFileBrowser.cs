@@ -56,8 +56,19 @@ namespace LDOfficeCore.form.Controls
         /// <summary>The extensions shown, as ".gif,.jpg"; null or empty shows every document.</summary>
         public string Filter { get; set; }
 
+        /// <summary>The last form's browser, taken over by the next form, or a new one when there is none.</summary>
+        public static SolviVoFileBrowser ForNextForm(SolviVoFileBrowser last, DocumentLogic logic, string filter)
+        {
+            if (last == null)
+            {
+                return new SolviVoFileBrowser(logic, filter);
+            }
+            last.Reuse(logic, filter);
+            return last;
+        }
+
         /// <summary>Takes the logic of the form that embeds the browser now and reloads the recent folders and the list.</summary>
-        public void Reuse(DocumentLogic logic, string filter)
+        private void Reuse(DocumentLogic logic, string filter)
         {
             this.logic = logic;
             Filter = filter;
