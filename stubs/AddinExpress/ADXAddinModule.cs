@@ -12,7 +12,6 @@ namespace AddinExpress.MSO
         ohaNone = 0,
         ohaExcel = 1,
         ohaWord = 2,
-        ohaOutlook = 4,
         ohaPowerPoint = 8,
         ohaVisio = 32,
         ohaProject = 64

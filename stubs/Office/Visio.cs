@@ -17,11 +17,6 @@ namespace Microsoft.Office.Interop.Visio
             this.application = application;
         }
 
-        public Document Open(string FileName)
-        {
-            return (Document)application.OpenFile(FileName, false);
-        }
-
         public Document OpenEx(string FileName, short Flags)
         {
             return (Document)application.OpenFile(FileName, (Flags & 2) != 0);

@@ -74,8 +74,6 @@ namespace Microsoft.Office.Interop.Word
             this.application = application;
         }
 
-        public int Count { get { return application.OpenDocuments.Count; } }
-
         public Document Open(object FileName, object ConfirmConversions, object ReadOnly)
         {
             return (Document)application.OpenFile((string)FileName, ReadOnly is bool && (bool)ReadOnly);
