@@ -27,13 +27,23 @@ namespace OfficeHost
                     return 2;
             }
             var window = new HostWindow(application, hostName, ribbon);
-            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, hostName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             if (args.Length > 1)
             {
                 application.OpenFile(args[1], false);
                 window.ShowActive();
             }
-            Application.Run(window);
+            while (!window.IsDisposed)
+            {
+                try
+                {
+                    Application.Run(window);
+                }
+                catch (Exception e)
+                {
+                    // An exception from the add-in is shown as Office shows one, and the host goes on.
+                    MessageBox.Show(e.Message, hostName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
             return 0;
         }
     }
