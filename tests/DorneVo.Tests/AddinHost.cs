@@ -55,7 +55,7 @@ namespace DorneVo.Tests
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "editnow-" + System.Guid.NewGuid().ToString("N"))).FullName;
             string local = Path.Combine(folder, name);
             File.WriteAllText(local, text);
-            long reports = server.Logic().GetFolders(1).Single(f => f.Name == "Reports").ID;
+            long reports = server.ReportsFolderId;
             LDDocument created = server.Logic().CreateDocument(reports, name, local);
             File.WriteAllText(local + ".solvivo", "{\"document\":{\"docId\":" + created.ID + ",\"fileName\":\"" + name
                 + "\",\"fileExtension\":\"docx\",\"lang\":\"en\",\"folderId\":" + reports + "}}");

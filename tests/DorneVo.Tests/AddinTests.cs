@@ -145,34 +145,29 @@ namespace DorneVo.Tests
             Word.Document document = host.OpenEditNow("compare.docx", "kept\nremoved");
             document.Text = "kept\nadded";
             host.Click("Save");
-            Action<Form> choose1_0 = f =>
-            {
-                var grid = Dialogs.Find<DataGridView>(f);
-                int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "1.0").Index;
-                typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
-                Dialogs.Click(f, AddinHost.Message("compare"));
-            };
-            using (new Dialogs(choose1_0))
+            using (new Dialogs(f => CompareWith(f, "1.0")))
             {
                 host.Click(AddinHost.Message("compare_version"));
             }
             Assert.Equal("- removed\n+ added", host.Word.ActiveDocument.Text);
 
             host.Word.Active = document;
-            Action<Form> choose1_1 = f =>
-            {
-                var grid = Dialogs.Find<DataGridView>(f);
-                typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
-                Dialogs.Click(f, AddinHost.Message("compare"));
-            };
-            var dialogs = new Dialogs(choose1_1, f => Dialogs.Click(f, "OK"));
+            var dialogs = new Dialogs(f => CompareWith(f, "1.1"), f => Dialogs.Click(f, "OK"));
             using (dialogs)
             {
                 host.Click(AddinHost.Message("compare_version"));
             }
             Assert.Equal(AddinHost.Message("info_version_same"), dialogs.Shown[1]);
+        }
+
+        /// <summary>Clicks the version's row in the version list, then Compare.</summary>
+        private static void CompareWith(Form form, string version)
+        {
+            var grid = Dialogs.Find<DataGridView>(form);
+            int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == version).Index;
+            typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+            Dialogs.Click(form, AddinHost.Message("compare"));
         }
 
         [Theory]

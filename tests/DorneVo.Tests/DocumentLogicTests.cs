@@ -21,8 +21,7 @@ namespace DorneVo.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), name);
             File.WriteAllText(file, text);
-            long reports = server.Logic().GetFolders(1).Single(f => f.Name == "Reports").ID;
-            return server.Logic().CreateDocument(reports, name, file);
+            return server.Logic().CreateDocument(server.ReportsFolderId, name, file);
         }
 
         [Fact]

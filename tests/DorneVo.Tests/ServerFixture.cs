@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using LDOfficeCore.bean;
@@ -46,10 +47,10 @@ namespace DorneVo.Tests
             return new DocumentLogic(new Account(Url, user, password ?? (user == "alice" ? "secret" : "hidden")));
         }
 
-        /// <summary>The repository document of that name.</summary>
-        public LDDocument Find(string name)
+        /// <summary>The ID of the repository's Reports folder.</summary>
+        public long ReportsFolderId
         {
-            return Logic().FindDocuments(name).Find(d => d.FileName == name);
+            get { return Logic().GetFolders(1).Single(f => f.Name == "Reports").ID; }
         }
 
         public void Dispose()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using LDOfficeCore.bean;
@@ -54,7 +53,7 @@ namespace LDOfficeCore.form.Controls
         }
 
         /// <summary>The extensions shown, as ".gif,.jpg"; null or empty shows every document.</summary>
-        public string Filter { get; set; }
+        private string Filter { get; set; }
 
         /// <summary>The last form's browser, taken over by the next form, or a new one when there is none.</summary>
         public static SolviVoFileBrowser ForNextForm(SolviVoFileBrowser last, DocumentLogic logic, string filter)
