@@ -109,6 +109,17 @@ namespace DorneVo.Tests
             Assert.Equal("blue,green", record.tags);
             Assert.Equal("PROPS-1", record.customId);
             Assert.Equal("A title", new OfficeDocument(document).Title);
+
+            bool[] readOnly = null;
+            using (new Dialogs(f =>
+            {
+                readOnly = new[] { "textBoxTitle", "textBoxSubject" }.Select(name => Dialogs.Find<TextBox>(f, t => t.Name == name).ReadOnly).ToArray();
+                Dialogs.Click(f, AddinHost.Message("cancel"));
+            }))
+            {
+                host.Click(AddinHost.Message("editProperties"));
+            }
+            Assert.Equal(new[] { true, false }, readOnly);
         }
 
         [Fact]

@@ -32,7 +32,8 @@ namespace DorneVo.Tests
             last = top;
             Shown.Add(Text(top));
             Action<Form> action = actions.Dequeue();
-            top.BeginInvoke(action, top);
+            // A throw closes the dialog, so the test fails instead of waiting on the error dialog.
+            top.BeginInvoke((Action)(() => { try { action(top); } catch (Exception ex) { Shown.Add(ex.Message); top.Close(); } }));
         }
 
         /// <summary>A message box's text, or a form's title.</summary>

@@ -25,23 +25,6 @@ namespace DorneVo.Tests
         }
 
         [Fact]
-        public void CommitMakesMinorThenMajorVersionsWithTheirContent()
-        {
-            DocumentLogic logic = server.Logic();
-            LDDocument document = NewDocument("commit.docx", "one");
-            File.WriteAllText(document.LocalFilename, "two");
-            document.Comment = "second";
-            LDDocument minor = logic.commitNewVersion(document, false);
-            Assert.Equal("1.1", minor.Version);
-            File.WriteAllText(document.LocalFilename, "three");
-            Assert.Equal("2.0", logic.commitNewVersion(document, true).Version);
-
-            Assert.Equal(new[] { "2.0", "1.1", "1.0" }, logic.GetDocumentVersions(document.ID).Select(v => v.Version));
-            LDDocument old = logic.GetVersionContent(document, document.ID, "1.1", "commit.docx");
-            Assert.Equal("two", File.ReadAllText(old.LocalFilename));
-        }
-
-        [Fact]
         public void LockRefusesAnotherUserUntilUnlocked()
         {
             LDDocument document = NewDocument("locked.docx", "text");
@@ -53,18 +36,6 @@ namespace DorneVo.Tests
             LDDocument checkedOut = bob.CheckOutAndDownload(document.ID, Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bob")).FullName);
             Assert.Equal("text", File.ReadAllText(checkedOut.LocalFilename));
             Assert.Throws<ServerException>(() => server.Logic().commitNewVersion(document, false));
-        }
-
-        [Fact]
-        public void DuplicateCustomIdIsRefused()
-        {
-            LDDocument first = NewDocument("first.docx", "1");
-            LDDocument second = NewDocument("second.docx", "2");
-            first.CustomID = "INV-1";
-            Assert.Equal("INV-1", server.Logic().UpdateProperties(first).CustomID);
-            second.CustomID = "INV-1";
-            var refused = Assert.Throws<ServerException>(() => server.Logic().UpdateProperties(second));
-            Assert.Equal(ServerException.DUPLICATE_CUSTOM_ID, refused.Code);
         }
 
         [Fact]

@@ -47,6 +47,25 @@ namespace DorneVo.Tests
         }
 
         [Fact]
+        public void ANestedFolderChosenBeforeItsParentListsItsDocuments()
+        {
+            var form = new OpenForm(Alice, null, null, false);
+            using (new Dialogs(f =>
+            {
+                TreeNode reports = Dialogs.Find<TreeView>(f).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Reports");
+                reports.Expand();
+                reports.TreeView.SelectedNode = reports.Nodes.Cast<TreeNode>().Single(n => n.Text == "2026");
+                Dialogs.Find<ListView>(f).Items.Cast<ListViewItem>().Single(i => i.Text == "deep.docx").Selected = true;
+                Dialogs.Click(f, "Open");
+            }))
+            {
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+            }
+            Assert.Equal("/Reports/2026", form.OpenedSolviVoFile.Path);
+            server.Logic().unlock(form.OpenedSolviVoFile);
+        }
+
+        [Fact]
         public void AddingAPictureListsOnlyPicturesAndTakesACopyWithoutALock()
         {
             var form = new OpenForm(Alice, null, ".gif,.jpg,.jpeg,.png,.bmp,.eps", true);

@@ -20,6 +20,7 @@ namespace DorneVo.Tests
             string reports = Directory.CreateDirectory(Path.Combine(DataFolder, "repository", "Reports")).FullName;
             File.WriteAllText(Path.Combine(reports, "plan.docx"), "first line\nsecond line\n");
             File.WriteAllText(Path.Combine(reports, "logo.png"), "picture");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(reports, "2026")).FullName, "deep.docx"), "deep");
             File.WriteAllText(Path.Combine(DataFolder, "templates.json"),
                 "[{\"id\":7,\"name\":\"Invoice\",\"attributes\":[{\"name\":\"amount\",\"type\":\"double\",\"mandatory\":true},{\"name\":\"items\",\"type\":\"integer\",\"mandatory\":false}]}]");
             var probe = new TcpListener(IPAddress.Loopback, 0);

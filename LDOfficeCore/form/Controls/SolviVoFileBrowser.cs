@@ -32,7 +32,7 @@ namespace LDOfficeCore.form.Controls
             this.logic = logic;
             Filter = filter;
             LoadRecentFolders();
-            LoadFolders(treeViewFolders.Nodes, 0);
+            LoadFolders(treeViewFolders.Nodes, null);
             if (treeViewFolders.Nodes.Count > 0)
             {
                 treeViewFolders.Nodes[0].Expand();
@@ -82,11 +82,12 @@ namespace LDOfficeCore.form.Controls
             return Filter.Split(',').Any(f => string.Equals(f.Trim(), extension, StringComparison.OrdinalIgnoreCase));
         }
 
-        private void LoadFolders(TreeNodeCollection nodes, long parentId)
+        private void LoadFolders(TreeNodeCollection nodes, LDFolder parent)
         {
             nodes.Clear();
-            foreach (LDFolder folder in logic.GetFolders(parentId))
+            foreach (LDFolder folder in logic.GetFolders(parent == null ? 0 : parent.ID))
             {
+                folder.Path = parent == null ? "/" : parent.Path.TrimEnd('/') + "/" + folder.Name;
                 var node = new TreeNode(folder.Name) { Tag = folder };
                 node.Nodes.Add(new TreeNode("..."));
                 nodes.Add(node);
@@ -98,15 +99,13 @@ namespace LDOfficeCore.form.Controls
             var folder = (LDFolder)e.Node.Tag;
             if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Tag == null)
             {
-                LoadFolders(e.Node.Nodes, folder.ID);
+                LoadFolders(e.Node.Nodes, folder);
             }
         }
 
         private void treeViewFolders_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            var folder = (LDFolder)e.Node.Tag;
-            folder.Path = e.Node.Parent == null ? "/" : ((LDFolder)e.Node.Parent.Tag).Path.TrimEnd('/') + "/" + folder.Name;
-            ChooseFolder(folder);
+            ChooseFolder((LDFolder)e.Node.Tag);
         }
 
         private void ChooseFolder(LDFolder folder)
