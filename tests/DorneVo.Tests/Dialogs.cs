@@ -60,12 +60,20 @@ namespace DorneVo.Tests
             Find<Button>(form, b => b.Text.Replace("&", "") == text).PerformClick();
         }
 
-        /// <summary>Chooses a folder by name in the form's repository browser, then a document in it.</summary>
+        /// <summary>
+        /// Chooses a folder in the form's repository browser, as "Reports" or "Reports/2026" (each level
+        /// is expanded, only the last selected), then a document in it.
+        /// </summary>
         public static void Choose(Form form, string folder, string document = null)
         {
             var tree = Find<TreeView>(form);
-            tree.Nodes[0].Expand();
-            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folder);
+            TreeNode node = tree.Nodes[0];
+            foreach (string name in folder.Split('/'))
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+            }
+            tree.SelectedNode = node;
             if (document != null)
             {
                 Find<ListView>(form).Items.Cast<ListViewItem>().Single(i => i.Text == document).Selected = true;

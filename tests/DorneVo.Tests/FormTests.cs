@@ -50,14 +50,7 @@ namespace DorneVo.Tests
         public void ANestedFolderChosenBeforeItsParentListsItsDocuments()
         {
             var form = new OpenForm(Alice, null, null, false);
-            using (new Dialogs(f =>
-            {
-                TreeNode reports = Dialogs.Find<TreeView>(f).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Reports");
-                reports.Expand();
-                reports.TreeView.SelectedNode = reports.Nodes.Cast<TreeNode>().Single(n => n.Text == "2026");
-                Dialogs.Find<ListView>(f).Items.Cast<ListViewItem>().Single(i => i.Text == "deep.docx").Selected = true;
-                Dialogs.Click(f, "Open");
-            }))
+            using (new Dialogs(f => { Dialogs.Choose(f, "Reports/2026", "deep.docx"); Dialogs.Click(f, "Open"); }))
             {
                 Assert.Equal(DialogResult.OK, form.ShowDialog());
             }
