@@ -631,7 +631,7 @@ namespace DorneVo
 
         private void saveButton_Click(object sender, AddinExpress.MSO.IRibbonControl control, System.Boolean pressed)
         {
-            object document = GetActiveDocument();
+            object document = TryGetActiveDocument();
             if (document != null)
             {
                 _saving = true;
@@ -642,7 +642,7 @@ namespace DorneVo
 
         private void saveAsButton_Click(object sender, AddinExpress.MSO.IRibbonControl control, System.Boolean pressed)
         {
-            object document = GetActiveDocument();
+            object document = TryGetActiveDocument();
             if (document != null)
             {
                 _saving = true;
@@ -812,7 +812,8 @@ namespace DorneVo
                             case System.Windows.Forms.DialogResult.Yes:
                                 _saving = true;
                                 _log.Debug("DocumentBeforeClose Before SaveInLD");
-                                solvivoAddIn.SaveInLD(HostApplication, activeDocument);
+                                // a failed save cancels the close, so the document stays open and locked with its edits
+                                flag = !solvivoAddIn.SaveInLD(HostApplication, activeDocument);
                                 _log.Debug("DocumentBeforeClose After SaveInLD");
                                 cancel = flag;
                                 break;
@@ -957,6 +958,8 @@ namespace DorneVo
                     if (isOnline)
                     {
                         _log.Debug("adxPowerPointEvents_PresentationBeforeSave starting _timer");
+                        // a timer still waiting from an earlier save is dropped, so one save runs
+                        _timer?.Dispose();
                         _timer = new System.Windows.Forms.Timer();
                         _timer.Tick += new EventHandler(PowerPointSaveTimerTick);
                         _timer.Interval = 200; // in miliseconds
@@ -971,6 +974,7 @@ namespace DorneVo
         {
             _log.Debug("adxPowerPointEvents_PresentationBeforeSave _timer fired");
             _timer.Stop();
+            _timer.Dispose();
             _saving = true;
             try
             {
@@ -982,7 +986,7 @@ namespace DorneVo
             catch (Exception ex)
             {
                 _log.Error(ex, "[PowerPointSaveTimerTick] Exception during Save");
-                throw ex;
+                LDOfficeCore.util.MessageBoxHandler.ShowError(rm.GetString("error_duringsave"), System.Environment.NewLine, ex.Message);
             }
             finally
             {
@@ -1160,7 +1164,12 @@ namespace DorneVo
 
         private void adxOfficeEvents_BeforeDocumentClose(object sender, object hostObj)
         {
-            DocumentBeforeClose(hostObj);
+            // PowerPoint's and Visio's close can't be cancelled: a document the answer would keep
+            // open closes all the same, so it is unlocked and removed as well.
+            if (DocumentBeforeClose(hostObj))
+            {
+                solvivoAddIn.UnlockAndRemove(new OfficeDocument(hostObj).GetPath());
+            }
 
         }
 

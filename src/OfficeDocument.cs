@@ -91,7 +91,7 @@ namespace DorneVo
                 {
                     Workbook workbook = (Workbook)document;
                     workbook.SaveAs(fileName, missing, missing,
-                                    missing, missing, missing, XlSaveAsAccessMode.xlShared, missing,
+                                    missing, missing, missing, XlSaveAsAccessMode.xlNoChange, missing,
                                     missing, missing, missing, Type.Missing);
                 }
                 catch (Exception ex)
@@ -338,13 +338,10 @@ namespace DorneVo
             if (document is Presentation)
             {
                 if (((Presentation)document).Saved == MsoTriState.msoFalse)
-                { //save chages
-                    ((Presentation)document).Save();
+                { // marked as saved, so PowerPoint closes it without writing the pending edits
+                    ((Presentation)document).Saved = MsoTriState.msoTrue;
                 }
-                else
-                {
-                    Close(null, null, null);
-                }
+                Close(null, null, null);
             }
 
         }

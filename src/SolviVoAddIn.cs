@@ -152,17 +152,17 @@ namespace DorneVo
         /// <summary>
         /// Performs a save back to the Enterprise Repository if the doc comes from a LD server
         /// </summary>
-        /// <returns></returns>
-        public void SaveInLD(object hostApplication, object activeDocument)
+        /// <returns>false when the save failed and its error was shown; a save-as shows its own errors</returns>
+        public bool SaveInLD(object hostApplication, object activeDocument)
         {
-            SaveInLD(hostApplication, activeDocument, false);
+            return SaveInLD(hostApplication, activeDocument, false);
         }
 
         /// <summary>
         /// Performs a save back to the Enterprise Repository if the doc comes from a LD server
         /// </summary>
-        /// <returns></returns>
-        public void SaveInLD(object hostApplication, object activeDocument, bool exportPDF)
+        /// <returns>false when the save failed and its error was shown; a save-as shows its own errors</returns>
+        public bool SaveInLD(object hostApplication, object activeDocument, bool exportPDF)
         {
             log.Debug("SaveInLD called");
             OfficeDocument document = new OfficeDocument(activeDocument);
@@ -225,6 +225,7 @@ namespace DorneVo
                     // check the feature.
                     SaveAsInLD(hostApplication, activeDocument);
                 }
+                return true;
             }
             catch (Exception e1)
             {
@@ -232,6 +233,7 @@ namespace DorneVo
                 // so the caller always returns normally.
                 log.Error(e1,"[SaveInLD] Error during save.");
                 MessageBoxHandler.ShowError(Messages.error_duringsave + Environment.NewLine + "Error: " + e1.Message);
+                return false;
             }
         }
 

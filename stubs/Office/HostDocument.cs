@@ -26,7 +26,7 @@ namespace OfficeStandIn
         public bool ReadOnly { get; internal set; }
 
         /// <summary>False once the text or the pictures change, until the document is written.</summary>
-        public bool IsSaved { get; private set; } = true;
+        public bool IsSaved { get; internal set; } = true;
 
         /// <summary>The picture files put into the document, in order.</summary>
         public List<string> PictureFiles { get; } = new List<string>();

@@ -20,7 +20,11 @@ namespace Microsoft.Office.Interop.PowerPoint
             Slides = new Slides(this);
         }
 
-        public MsoTriState Saved { get { return IsSaved ? MsoTriState.msoTrue : MsoTriState.msoFalse; } }
+        public MsoTriState Saved
+        {
+            get { return IsSaved ? MsoTriState.msoTrue : MsoTriState.msoFalse; }
+            set { IsSaved = value == MsoTriState.msoTrue; }
+        }
 
         public Slides Slides { get; private set; }
 

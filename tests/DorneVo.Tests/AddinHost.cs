@@ -46,11 +46,14 @@ namespace DorneVo.Tests
             addIn.GetType().GetField("featureEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(addIn, true);
         }
 
-        /// <summary>
-        /// Makes a repository document with that text and opens a copy in Word as Edit Now
-        /// downloads it: with its descriptor beside it.
-        /// </summary>
+        /// <summary>Makes a repository document with that text and opens a copy in Word as Edit Now downloads it.</summary>
         public Word.Document OpenEditNow(string name, string text)
+        {
+            return Word.Documents.Open(EditNowFile(name, text), false, false);
+        }
+
+        /// <summary>Makes a repository document with that text and a local copy with its Edit Now descriptor beside it.</summary>
+        public string EditNowFile(string name, string text)
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "editnow-" + System.Guid.NewGuid().ToString("N"))).FullName;
             string local = Path.Combine(folder, name);
@@ -58,8 +61,8 @@ namespace DorneVo.Tests
             long reports = server.ReportsFolderId;
             LDDocument created = server.Logic().CreateDocument(reports, name, local);
             File.WriteAllText(local + ".solvivo", "{\"document\":{\"docId\":" + created.ID + ",\"fileName\":\"" + name
-                + "\",\"fileExtension\":\"docx\",\"lang\":\"en\",\"folderId\":" + reports + "}}");
-            return Word.Documents.Open(local, false, false);
+                + "\",\"fileExtension\":\"" + Path.GetExtension(name).TrimStart('.') + "\",\"lang\":\"en\",\"folderId\":" + reports + "}}");
+            return local;
         }
     }
 }

@@ -7,9 +7,12 @@ using System.Threading;
 using System.Windows.Forms;
 using LDOfficeCore.bean;
 using LDOfficeCore.config;
+using LDOfficeCore;
 using LDOfficeCore.Document;
 using LDOfficeCore.util;
+using Microsoft.Office.Core;
 using Xunit;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace DorneVo.Tests
@@ -202,6 +205,96 @@ namespace DorneVo.Tests
             Assert.Equal(keptOpen, host.Word.OpenDocuments.Contains(document));
             Assert.Equal(keptOpen, DocumentMemCache.GetInstance().ContainsLocalFilename(path));
             Assert.Equal(keptOpen ? "alice" : null, record.lockUser);
+        }
+
+        [Fact]
+        public void CloseKeepsTheDocumentOpenWhenItsSaveFails()
+        {
+            Word.Document document = host.OpenEditNow("close-failing.docx", "text");
+            LDDocument cached = DocumentMemCache.GetInstance().GetByLocalFilename(document.FullName);
+            server.Logic().unlock(cached);
+            server.Logic("bob").CheckOutAndDownload(cached.ID, Path.GetTempPath());
+            document.Text = "edited";
+            var dialogs = new Dialogs(f => Dialogs.Click(f, "Yes"), f => Dialogs.Click(f, "OK"));
+            using (dialogs)
+            {
+                host.Word.CloseByUser(document);
+            }
+            Assert.StartsWith(AddinHost.Message("error_duringsave"), dialogs.Shown[1]);
+            Assert.Equal(2, dialogs.Shown.Count);
+            Assert.Contains(document, host.Word.OpenDocuments);
+            Assert.True(DocumentMemCache.GetInstance().ContainsLocalFilename(document.FullName));
+        }
+
+        /// <summary>
+        /// A second AddinModule, connected to a PowerPoint stand-in, with an Edit Now presentation open;
+        /// the Office glue is told that Word is gone, as one Office application runs per process.
+        /// </summary>
+        private PowerPoint.Presentation OpenInPowerPoint(string name)
+        {
+            OfficeDocumentHelper.SetWordApp(null);
+            var powerPoint = new PowerPoint.Application();
+            new AddinModule().ConnectToHost(powerPoint, "Microsoft PowerPoint", 16);
+            PowerPoint.Presentation presentation = powerPoint.Presentations.Open(host.EditNowFile(name, "text"), MsoTriState.msoFalse);
+            presentation.Text = "edited";
+            return presentation;
+        }
+
+        [Theory]
+        [InlineData("No")]
+        [InlineData("Cancel")]
+        public void PowerPointsCloseCannotBeCancelledSoItDiscardsTheEditsAndUnlocks(string answer)
+        {
+            PowerPoint.Presentation presentation = OpenInPowerPoint("close-" + answer + ".pptx");
+            string path = presentation.FullName;
+            long id = DocumentMemCache.GetInstance().GetByLocalFilename(path).ID;
+            using (new Dialogs(f => Dialogs.Click(f, answer)))
+            {
+                presentation.Application.CloseByUser(presentation);
+            }
+            Assert.Equal("text", File.ReadAllText(path));
+            Assert.Empty(presentation.Application.OpenDocuments);
+            Assert.False(DocumentMemCache.GetInstance().ContainsLocalFilename(path));
+            Assert.Null(server.Logic().GetWSDocument(id).lockUser);
+        }
+
+        /// <summary>
+        /// PowerPoint's own save commits from a timer once PowerPoint is free again; Mono has no
+        /// Marshal.GetActiveObject, so here that commit fails and its error is shown.
+        /// </summary>
+        [Fact]
+        public void PowerPointsOwnSavesRunOneCommitThatShowsItsFailure()
+        {
+            PowerPoint.Presentation presentation = OpenInPowerPoint("own-save.pptx");
+            Exception escaped = null;
+            ThreadExceptionEventHandler record = (s, e) => escaped = e.Exception;
+            Application.ThreadException += record;
+            var dialogs = new Dialogs(f => Dialogs.Click(f, "OK"));
+            try
+            {
+                using (dialogs)
+                {
+                    presentation.Save();
+                    presentation.Save();
+                    for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; Thread.Sleep(10))
+                    {
+                        Application.DoEvents();
+                    }
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
+            Assert.Null(escaped);
+            Assert.StartsWith(AddinHost.Message("error_duringsave"), Assert.Single(dialogs.Shown));
+        }
+
+        [Fact]
+        public void SaveAndSaveAsWithNoDocumentOpenDoNothing()
+        {
+            host.Click("Save");
+            host.Click(AddinHost.Message("saveAs"));
         }
 
         [Fact]

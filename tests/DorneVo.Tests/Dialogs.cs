@@ -28,10 +28,11 @@ namespace DorneVo.Tests
         private void Tick(object sender, EventArgs e)
         {
             Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
-            if (top == null || top == last || actions.Count == 0) return;
+            if (top == null || top == last) return;
             last = top;
             Shown.Add(Text(top));
-            Action<Form> action = actions.Dequeue();
+            // A dialog past the last action is closed, so the test fails on it instead of waiting.
+            Action<Form> action = actions.Count > 0 ? actions.Dequeue() : f => f.Close();
             // A throw closes the dialog, so the test fails instead of waiting on the error dialog.
             top.BeginInvoke((Action)(() => { try { action(top); } catch (Exception ex) { Shown.Add(ex.Message); top.Close(); } }));
         }
