@@ -785,7 +785,7 @@ namespace DorneVo
             }
             
 
-            var flag = false;
+            var keepOpen = false;
             var isOnline = false;
 
             var document = new OfficeDocument(activeDocument);
@@ -813,21 +813,21 @@ namespace DorneVo
                                 _saving = true;
                                 _log.Debug("DocumentBeforeClose Before SaveInLD");
                                 // a failed save cancels the close, so the document stays open and locked with its edits
-                                flag = !solvivoAddIn.SaveInLD(HostApplication, activeDocument);
+                                keepOpen = !solvivoAddIn.SaveInLD(HostApplication, activeDocument);
                                 _log.Debug("DocumentBeforeClose After SaveInLD");
-                                cancel = flag;
+                                cancel = keepOpen;
                                 break;
 
                             case System.Windows.Forms.DialogResult.No:
                                 _saving = true;
                                 _log.Debug("before officeDoc.CloseWithoutSaving()");
                                 document.CloseWithoutSaving();
-                                cancel = flag;
+                                cancel = keepOpen;
                                 break;
 
                             case System.Windows.Forms.DialogResult.Cancel:
-                                flag = true;
-                                cancel = flag;
+                                keepOpen = true;
+                                cancel = keepOpen;
                                 break;
 
                         }
@@ -843,12 +843,12 @@ namespace DorneVo
             {
 
                 _saving = false;
-                _log.Debug("flag: {0}", flag);
-                if (!flag)
+                _log.Debug("keepOpen: {0}", keepOpen);
+                if (!keepOpen)
                 {
                     try
                     {
-                        _log.Debug("flag is FALSE, unlock and removing from the cache ");
+                        _log.Debug("keepOpen is FALSE, unlock and removing from the cache ");
 
 
                         if (isOnline)

@@ -32,19 +32,19 @@ namespace DorneVo
 
         public void AddProperties(string title, string filename, string description)
         {
-            DocumentProperties p = getProperties();
-            Microsoft.Office.Core.DocumentProperty pp = p["Title"];
+            DocumentProperties documentProperties = getProperties();
+            Microsoft.Office.Core.DocumentProperty property = documentProperties["Title"];
             // "as string" turns a non-string value into null, so such a value counts as empty.
             // Title and Subject are only filled in when blank and never overwrite text the user
             // already entered.
-            if (string.IsNullOrEmpty(pp.Value as string))
+            if (string.IsNullOrEmpty(property.Value as string))
             {
-                pp.Value = title;
+                property.Value = title;
             }
-            pp = p["Subject"];
-            if (string.IsNullOrEmpty(pp.Value as string))
+            property = documentProperties["Subject"];
+            if (string.IsNullOrEmpty(property.Value as string))
             {
-                pp.Value = description;
+                property.Value = description;
             }
         }
 
@@ -243,12 +243,12 @@ namespace DorneVo
 
         private object getProperty(string name)
         {
-            Microsoft.Office.Core.DocumentProperty pp = getProperties()[name];
-            if (pp == null)
+            Microsoft.Office.Core.DocumentProperty property = getProperties()[name];
+            if (property == null)
             {
                 return null;
             }
-            return pp.Value;
+            return property.Value;
         }
 
         public string Comments

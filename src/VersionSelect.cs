@@ -23,7 +23,7 @@ namespace DorneVo
 {
     public class VersionSelect : Form
     {
-        static class MyConstants
+        static class DateFormats
         {
             public const string COLUMN_DATE_FORMAT = "yyyy-MM-dd HH:mm:ss";
             public const string COLUMN_DATE_FORMAT_WITH_TZONE = "yyyy-MM-dd HH:mm:ss zz";
@@ -143,10 +143,10 @@ namespace DorneVo
 
             foreach (LDVersion v in versions)
             {
-	              int rows = dataGridViewVersion.Rows.Add();
-                dataGridViewVersion.Rows[rows].Cells[0].Value = v.FileVersion;
-                dataGridViewVersion.Rows[rows].Cells[1].Value = v.Version;
-                dataGridViewVersion.Rows[rows].Cells[2].Value = v.FileName;
+	              int rowIndex = dataGridViewVersion.Rows.Add();
+                dataGridViewVersion.Rows[rowIndex].Cells[0].Value = v.FileVersion;
+                dataGridViewVersion.Rows[rowIndex].Cells[1].Value = v.Version;
+                dataGridViewVersion.Rows[rowIndex].Cells[2].Value = v.FileName;
 
                 DateTime datev;
 
@@ -156,22 +156,22 @@ namespace DorneVo
                 // value to local time.
                 if (v.Date.Length >= 23)
                 {
-                    datev = DateTime.ParseExact(v.Date.Substring(0, 23), MyConstants.COLUMN_DATE_FORMAT_WITH_TZONE, System.Globalization.CultureInfo.InvariantCulture);
-                    dataGridViewVersion.Rows[rows].Cells[3].Value = datev;
+                    datev = DateTime.ParseExact(v.Date.Substring(0, 23), DateFormats.COLUMN_DATE_FORMAT_WITH_TZONE, System.Globalization.CultureInfo.InvariantCulture);
+                    dataGridViewVersion.Rows[rowIndex].Cells[3].Value = datev;
                 }
                 else
                 {
                     // Shorter strings must match "yyyy-MM-dd HH:mm:ss" exactly. Any other shape
                     // makes ParseExact throw, and the exception leaves the constructor.
-                    datev = DateTime.ParseExact(v.Date, MyConstants.COLUMN_DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
-                    dataGridViewVersion.Rows[rows].Cells[3].Value = datev;
+                    datev = DateTime.ParseExact(v.Date, DateFormats.COLUMN_DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
+                    dataGridViewVersion.Rows[rowIndex].Cells[3].Value = datev;
                 }
                
                 // Bytes become whole kilobytes, rounded up: 1500 bytes gives 1.46, shown as 2 KB.
                 double fileSize = v.FileSize / 1024d;
-                dataGridViewVersion.Rows[rows].Cells[4].Value = Math.Ceiling(fileSize);  
+                dataGridViewVersion.Rows[rowIndex].Cells[4].Value = Math.Ceiling(fileSize);  
                 // The click handlers read the version back from the row Tag.
-                dataGridViewVersion.Rows[rows].Tag = v;
+                dataGridViewVersion.Rows[rowIndex].Tag = v;
             }
 
 
