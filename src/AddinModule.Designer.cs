@@ -766,7 +766,7 @@ namespace DorneVo
             LDOfficeCore.logic.SessionManager.ShutDown();
         }
 
-        private bool DocumentBeforeClose(object hostObject)
+        private bool DocumentBeforeClose(object activeDocument)
         {
             var cancel = false;
 
@@ -775,9 +775,6 @@ namespace DorneVo
                 return false;
             }
 
-
-            var activeDocument = hostObject;
-            
             if (activeDocument == null)
             {
                 _log.Debug("DocumentBeforeClose active document is null, exiting.");
@@ -994,9 +991,8 @@ namespace DorneVo
             }
         }
 
-        private void DocumentOpen(object hostObj)
+        private void DocumentOpen(object activeDocument)
         {
-            var activeDocument = hostObj;
             if (activeDocument == null)
             {
                 _log.Debug("DocumentOpen active document is null, exiting.");
@@ -1177,11 +1173,10 @@ namespace DorneVo
         /// Event fired before save
         /// </summary>
         /// <param name="sender"></param>
-        /// <param name="hostObj"	></param>
-        private void adxVisioAppEvents_BeforeDocumentSave(object sender, object hostObj)
+        /// <param name="activeDocument"	></param>
+        private void adxVisioAppEvents_BeforeDocumentSave(object sender, object activeDocument)
         {
             _log.Debug("adxVisioAppEvents_BeforeDocumentSave Enter.");
-            var activeDocument = hostObj;
             if (activeDocument != null)
             {
                 var isOnline = solvivoAddIn.IsDocSavedOnline(activeDocument);

@@ -575,7 +575,7 @@ namespace DorneVo
                 OfficeDocument document = new OfficeDocument(activeDocument);
                 log.Debug("Open the editform");
                 EditProps form = GetEditPropsForm(hostApp, document);
-                DialogResult result = form.ShowDialog();
+                form.ShowDialog();
             }
             else
             {
@@ -736,7 +736,7 @@ namespace DorneVo
                         // The older server version is the original and the active document the
                         // revised one, so the user's current text shows as the changes; the result
                         // goes into a new document.
-                        word.Document comparison = wordApp.CompareDocuments(remoteDoc,
+                        wordApp.CompareDocuments(remoteDoc,
                             localDoc,
                             word.WdCompareDestination.wdCompareDestinationNew,
                             word.WdGranularity.wdGranularityWordLevel,

@@ -135,10 +135,6 @@ namespace DorneVo
         {
             log.Debug("SetStandardProperties");
 
-            DataGridViewCellStyle dateStyle = new DataGridViewCellStyle();
-            dateStyle.Format = "d";
-            dateStyle.NullValue = null;
-
             LDVersion[] versions = GetDocumentVersions(ldDocument);
 
             foreach (LDVersion v in versions)
